@@ -1,0 +1,136 @@
+// The start: does the engine's part of running the game (loads scene 0, runs frames in real time,
+// feeds the player's input read from standard input) on the engine stand-in. No game rules here.
+using System;
+using System.Collections.Concurrent;
+using System.Globalization;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        BlockingCollection<string> lines = new BlockingCollection<string>();
+        new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                lines.Add(line);
+            }
+            lines.CompleteAdding();
+        }) { IsBackground = true }.Start();
+
+        EngineHost.RegisterScene(0, "Main", GameScene.Build);
+        SceneManager.LoadScene(0);
+        while (!EngineHost.quitRequested && !lines.IsCompleted)
+        {
+            if (lines.TryTake(out string command, 16))
+            {
+                Execute(command.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+            }
+            EngineHost.Step(1f / 60);
+        }
+    }
+
+    /// <summary>
+    /// tap X Y, key NAME, press OBJECT METHOD, type OBJECT VALUE, wait S, show [OBJECT].
+    /// </summary>
+    public static void Execute(string[] words)
+    {
+        if (words.Length == 0)
+        {
+            return;
+        }
+        switch (words[0])
+        {
+            case "tap":
+                EngineHost.SetMouse(float.Parse(words[1]), float.Parse(words[2]), true);
+                EngineHost.Step(1f / 60);
+                EngineHost.SetMouse(float.Parse(words[1]), float.Parse(words[2]), false);
+                break;
+            case "key":
+                EngineHost.PressKey(Enum.Parse<KeyCode>(words[1]));
+                break;
+            case "press":
+                Press(GameObject.Find(words[1]), words[2]);
+                break;
+            case "type":
+                GameObject field = GameObject.Find(words[1]);
+                string value = string.Join(" ", words, 2, words.Length - 2);
+                if (field.GetComponent<InputField>() != null)
+                {
+                    field.GetComponent<InputField>().text = value;
+                }
+                else
+                {
+                    field.GetComponent<Slider>().value = float.Parse(value);
+                }
+                break;
+            case "wait":
+                EngineHost.Run(float.Parse(words[1]));
+                break;
+            case "show":
+                Show(words.Length > 1 ? GameObject.Find(words[1]) : null);
+                break;
+            default:
+                Console.WriteLine("unknown command: " + words[0]);
+                break;
+        }
+    }
+
+    /// <summary>
+    /// What a Button or EventTrigger on the object does: calls the method on the object's
+    /// component that has it, with null event data where it takes one.
+    /// </summary>
+    private static void Press(GameObject target, string method)
+    {
+        if (target == null)
+        {
+            Console.WriteLine("no active object by that name");
+            return;
+        }
+        foreach (MonoBehaviour behaviour in target.GetComponents<MonoBehaviour>())
+        {
+            foreach (MethodInfo m in behaviour.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
+            {
+                ParameterInfo[] parameters = m.GetParameters();
+                if (m.Name == method && (parameters.Length == 0 || (parameters.Length == 1 && parameters[0].ParameterType == typeof(BaseEventData))))
+                {
+                    try
+                    {
+                        m.Invoke(behaviour, parameters.Length == 0 ? null : new object[] { null });
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        Debug.LogException(e.InnerException);
+                    }
+                    return;
+                }
+            }
+        }
+        Console.WriteLine("no method " + method + " on " + target.name);
+    }
+
+    private static void Show(GameObject target)
+    {
+        if (target == null)
+        {
+            foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+            {
+                if (text.text != "")
+                {
+                    Console.WriteLine(text.name + ": " + text.text);
+                }
+            }
+            return;
+        }
+        Graphic graphic = target.GetComponent<Graphic>();
+        Console.WriteLine(target.name + ": active " + target.activeInHierarchy + ", position " + target.transform.position + ", scale " + target.transform.localScale + (graphic != null ? ", colour " + graphic.color : ""));
+    }
+}
