@@ -58,10 +58,10 @@ public static class Program
                 EngineHost.PressKey(Enum.Parse<KeyCode>(words[1]));
                 break;
             case "press":
-                Press(GameObject.Find(words[1]), words[2]);
+                Press(Find(words[1]), words[2]);
                 break;
             case "type":
-                GameObject field = GameObject.Find(words[1]);
+                GameObject field = Find(words[1]);
                 string value = string.Join(" ", words, 2, words.Length - 2);
                 if (field.GetComponent<InputField>() != null)
                 {
@@ -76,7 +76,7 @@ public static class Program
                 EngineHost.Run(float.Parse(words[1]));
                 break;
             case "show":
-                Show(words.Length > 1 ? GameObject.Find(words[1]) : null);
+                Show(words.Length > 1 ? Find(words[1]) : null, words.Length > 1);
                 break;
             default:
                 Console.WriteLine("unknown command: " + words[0]);
@@ -117,8 +117,31 @@ public static class Program
         Console.WriteLine("no method " + method + " on " + target.name);
     }
 
-    private static void Show(GameObject target)
+    /// <summary>
+    /// NAME is the first active object of that name; NAME#N the N-th (from 0), for the copies a
+    /// script instantiates, such as the stage buttons.
+    /// </summary>
+    private static GameObject Find(string name)
     {
+        string[] parts = name.Split('#');
+        int index = parts.Length > 1 ? int.Parse(parts[1]) : 0;
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+        {
+            if (t.name == parts[0] && index-- == 0)
+            {
+                return t.gameObject;
+            }
+        }
+        return null;
+    }
+
+    private static void Show(GameObject target, bool named)
+    {
+        if (named && target == null)
+        {
+            Console.WriteLine("no active object by that name");
+            return;
+        }
         if (target == null)
         {
             foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())

@@ -158,8 +158,12 @@ public class RelicManager : MonoBehaviour
         // the Clear further down.
         List<ObscuredString> inputArray = PlayerData.relicList;
 
+        // Nothing to sort, but the effects are still rebuilt for the relic added or removed.
         if (inputArray.Count <= 1)
+        {
+            UpdateRelicEffects();
             return;
+        }
 
         int[,] sortedInputArray = new int[inputArray.Count, 2]; //레벨, 드릴번호를 스트링으로 변환해서 저장하기 compareTo에서 잘못된 값 반환됨, 어쩔 수 없이 따로 저장함.
         for (int i = 0; i < inputArray.Count; i++)

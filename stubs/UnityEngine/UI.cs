@@ -55,7 +55,7 @@ namespace UnityEngine.UI
 
     /// <summary>
     /// Hits the active graphics under this canvas whose rect, position ± sizeDelta / 2 in screen
-    /// pixels, holds the pointer; the topmost (drawn last) comes first.
+    /// pixels (the upper edges excluded), holds the pointer; the topmost (drawn last) comes first.
     /// </summary>
     public class GraphicRaycaster : MonoBehaviour
     {
@@ -75,7 +75,7 @@ namespace UnityEngine.UI
             }
             Vector2 half = ((RectTransform)node).sizeDelta * 0.5f;
             Vector2 centre = node.position;
-            if (node.GetComponent<Graphic>() != null && point.x >= centre.x - half.x && point.x <= centre.x + half.x && point.y >= centre.y - half.y && point.y <= centre.y + half.y)
+            if (node.GetComponent<Graphic>() != null && point.x >= centre.x - half.x && point.x < centre.x + half.x && point.y >= centre.y - half.y && point.y < centre.y + half.y)
             {
                 hits.Add(new RaycastResult { gameObject = node.gameObject });
             }
