@@ -1,5 +1,5 @@
-// Stand-in for the game's account, ranking and cloud-save server (an engine/host-side
-// server that can't be had). It answers the requests OnlineManager sends and keeps its data in memory.
+// Stand-in for the game's account, ranking and cloud-save server, which can't be had here: it listens on
+// 127.0.0.1, answers the requests OnlineManager sends and keeps its data in memory.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
