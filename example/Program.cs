@@ -28,6 +28,7 @@ public static class Program
 
         EngineHost.RegisterScene(0, "Main", GameScene.Build);
         SceneManager.LoadScene(0);
+        EngineHost.Step(1f / 60);
         while (!EngineHost.quitRequested && !lines.IsCompleted)
         {
             if (lines.TryTake(out string command, 16))
@@ -146,14 +147,50 @@ public static class Program
         {
             foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
             {
-                if (text.text != "")
+                if (text.text != "" && text.color.a > 0 && Visible(text.transform))
                 {
                     Console.WriteLine(text.name + ": " + text.text);
                 }
             }
+            ShowMap();
             return;
         }
         Graphic graphic = target.GetComponent<Graphic>();
         Console.WriteLine(target.name + ": active " + target.activeInHierarchy + ", position " + target.transform.position + ", scale " + target.transform.localScale + (graphic != null ? ", colour " + graphic.color : ""));
+    }
+
+    private static bool Visible(Transform t)
+    {
+        return t == null || (t.localScale.x != 0 && t.localScale.y != 0 && Visible(t.parent));
+    }
+
+    /// <summary>
+    /// The map as drawn: a row a line, top row first; P the player, R the rocket, C a chest, 0-4 a
+    /// base camp portal, o oil, . ground, # a wall. Tap cell (x, y) at pixel (960 + 108 (x - 4),
+    /// 540 + 108 (0.72 y - 3.14)).
+    /// </summary>
+    private static void ShowMap()
+    {
+        LandManager land = LandManager.instance;
+        if (land == null || GameObject.Find("player") == null)
+        {
+            return;
+        }
+        Vector2 player = GameObject.Find("player").GetComponent<PlayerMoveManager>().currentPos;
+        bool cave = PlayerData.currentStage != 0;
+        for (int y = land.mapSize - 1; y >= 0; y--)
+        {
+            string row = y + " ";
+            for (int x = 0; x < land.mapSize; x++)
+            {
+                Vector2 cell = new Vector2(x, y);
+                int portal = System.Array.IndexOf(land.portalPosition, cell);
+                LandScript tile = LandManager.mapArray[x, y] ? LandManager.mapArray[x, y].GetComponent<LandScript>() : null;
+                row += cell == player ? 'P' : cave && cell == land.rocketPosition ? 'R' : cave && cell == land.chestPosition ? 'C'
+                    : portal >= 0 && portal < 5 ? (char)('0' + portal) : !land.GetTileIsBlank(x, y) ? '#' : tile != null && tile.oilLevel != 0 && tile.GetHp() > 0 ? 'o' : '.';
+            }
+            Console.WriteLine(row);
+        }
+        Console.WriteLine("  " + "0123456789".Substring(0, System.Math.Min(10, land.mapSize)));
     }
 }
