@@ -125,7 +125,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in live)
             {
-                if (b.awoken && !b.started && b.enabled && IsLive(b))
+                if (b.awoken && !b.started && IsLive(b))
                 {
                     b.started = true;
                     Send(b, "Start");
@@ -133,7 +133,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in live)
             {
-                if (b.started && b.enabled && IsLive(b))
+                if (b.started && IsLive(b))
                 {
                     Send(b, "Update");
                 }
