@@ -35,11 +35,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return obscured.value + 1;
         }
 
-        public static ObscuredInt operator --(ObscuredInt obscured)
-        {
-            return obscured.value - 1;
-        }
-
         public override string ToString()
         {
             return value.ToString();
@@ -76,16 +71,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return obscured.value;
         }
 
-        public static ObscuredULong operator ++(ObscuredULong obscured)
-        {
-            return obscured.value + 1;
-        }
-
-        public static ObscuredULong operator --(ObscuredULong obscured)
-        {
-            return obscured.value - 1;
-        }
-
         public override string ToString()
         {
             return value.ToString();
@@ -120,11 +105,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator short(ObscuredShort obscured)
         {
             return obscured.value;
-        }
-
-        public static ObscuredShort operator ++(ObscuredShort obscured)
-        {
-            return (short)(obscured.value + 1);
         }
 
         public static ObscuredShort operator --(ObscuredShort obscured)
