@@ -1,5 +1,4 @@
 // Stand-in for the JSONObject plugin, over Newtonsoft.Json's JToken.
-using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -33,15 +32,7 @@ public class JSONObject
 
     public JSONObject this[int index]
     {
-        get
-        {
-            JObject obj = token as JObject;
-            if (obj != null)
-            {
-                return new JSONObject(obj.Properties().ElementAt(index).Value);
-            }
-            return new JSONObject(token[index]);
-        }
+        get { return new JSONObject(token[index]); }
     }
 
     public JSONObject this[string key]
