@@ -384,8 +384,6 @@ namespace UnityEngine
             set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
         }
 
-        public Quaternion rotation { get; set; }
-
         public Transform parent
         {
             get { return parentTransform; }
