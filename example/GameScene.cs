@@ -249,6 +249,7 @@ public static class GameScene
         displayManager.relicImage.AddComponent<Image>();
         displayManager.relicLevelText = Label("WonRelicLevel", displayManager.display.transform, 0, -100, "");
         displayManager.display.SetActive(false);
+        displayManager.relicListUi = list;
         CloseButton(relic);
     }
 

@@ -71,7 +71,6 @@ public class RelicCircle : MonoBehaviour
         RelicManager.instance.AddRelicWithSort(level, code);
         RelicDisplayManager.instance.ShowDisplay(level, code);
 
-        relicListUi.GetComponent<RelicListUi>().UpdateList();
         ClearCircle();
         SaveManager.SaveData();
     }

@@ -8,6 +8,7 @@ public class RelicDisplayManager : MonoBehaviour
     public GameObject display;
     public GameObject relicImage;
     public GameObject relicLevelText;
+    public GameObject relicListUi;
 
     /// <summary>
     /// Set by the ad's reward callback and shown on the next Update; -1 when empty.
@@ -35,6 +36,7 @@ public class RelicDisplayManager : MonoBehaviour
         relicImage.GetComponent<Image>().sprite = Resources.Load<Sprite>("Relics/" + code);
         relicLevelText.GetComponent<Text>().text = "Lv." + (level + 1);
         display.SetActive(true);
+        relicListUi.GetComponent<RelicListUi>().UpdateList();
     }
 
     public void CloseDisplay()

@@ -87,6 +87,21 @@ public class BaseCampTests
     }
 
     [Fact]
+    public void AutoDrillingEarnsUntilItIsStopped()
+    {
+        Game.Start(1, 0);
+        PlayerData.drilLevel = 1000;
+        Game.Do("press player StartDrilling");
+        EngineHost.Run(1);
+        ulong earned = PlayerData.money;
+        Assert.True(earned > 0);
+
+        Game.Do("press player StopDrilling");
+        EngineHost.Run(2);
+        Assert.Equal(earned, (ulong)PlayerData.money);
+    }
+
+    [Fact]
     public void UpgradesLevelTheDrillAndShowTheOfflineRank()
     {
         Game.Start();

@@ -26,6 +26,7 @@ public class RelicTests
         Game.Do("press GachaCristal PurchaseGacha");
         Game.Do("press GachaCristal PurchaseGacha");
         Assert.Single(PlayerData.relicList);
+        Assert.Single(Game.Find<RelicListUi>("RelicList").relicItems);
         Assert.NotNull(GameObject.Find("RelicPopup"));
         Game.Do("press RelicDisplay CloseDisplay");
 
@@ -35,10 +36,12 @@ public class RelicTests
         Assert.Null(GameObject.Find("RelicPopup"));
         Game.Frames(1);
         Assert.NotNull(GameObject.Find("RelicPopup"));
+        Assert.Equal(2, Game.Find<RelicListUi>("RelicList").relicItems.Length);
 
         PlayerData.money = 500;
         Game.Do("press GachaCoin PurchaseGacha");
         Assert.Equal(3, PlayerData.relicList.Count);
+        Assert.Equal(3, Game.Find<RelicListUi>("RelicList").relicItems.Length);
         Assert.Equal(2, (int)PlayerData.buyRelicUsingCoin);
         Assert.Equal("60.5 k$", Game.Text("GachaCoinText"));
     }
