@@ -43,7 +43,7 @@ public class CSVDataManager : MonoBehaviour
         if (str.Contains("E"))
         {
             // 가수부 
-            float mentissa = float.Parse(strValidation.Substring(0, strValidation.IndexOf("E")));
+            decimal mentissa = decimal.Parse(strValidation.Substring(0, strValidation.IndexOf("E")));
 
             // 지수부
             int exponentForm = int.Parse(strValidation.Substring(strValidation.IndexOf("+") + 1, strValidation.Length - strValidation.IndexOf("+") - 1));
@@ -52,7 +52,7 @@ public class CSVDataManager : MonoBehaviour
             int floorCount = 0;
             for (int i = 0; i < exponentForm; i++)
             {
-                if (mentissa == (int)mentissa)
+                if (mentissa == decimal.Truncate(mentissa))
                 {
                     break;
                 }
@@ -74,7 +74,7 @@ public class CSVDataManager : MonoBehaviour
             }
 
             // 결과 출력
-            strValidation = mentissa.ToString() + strZero;
+            strValidation = mentissa.ToString("G29") + strZero;
         }
 
         return strValidation;

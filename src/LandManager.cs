@@ -400,7 +400,7 @@ public class LandManager : MonoBehaviour
         // Swaps each cell with a randomly chosen later cell to scatter the walls.
         for (int e = 0; e < size; e++)
         {
-            randomIndex = Random.Range(e, size - 1);
+            randomIndex = Random.Range(e, size);
             temp = tempMap[e];
             tempMap[e] = tempMap[randomIndex];
             tempMap[randomIndex] = temp;

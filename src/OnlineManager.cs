@@ -43,12 +43,12 @@ public class OnlineManager : MonoBehaviour {
 
     IEnumerator LoginCoroutine(string id, string pw, UnityAction successCallback, UnityAction failCallback) {
         string encryptedPw = SHA256Hash(pw);
-        WWW wwwUrl = new WWW(serverAddress + "login?id=" + id + "&pw=" + encryptedPw);
+        WWW wwwUrl = new WWW(serverAddress + "login?id=" + Uri.EscapeDataString(id) + "&pw=" + encryptedPw);
         yield return wwwUrl;
 
         if (wwwUrl.text == "1") {
             PlayerData.userId = id;
-            PlayerData.userPassword = pw;
+            PlayerData.userPassword = encryptedPw;
             if (!(successCallback == null))
                 successCallback();
         } else
@@ -68,7 +68,7 @@ public class OnlineManager : MonoBehaviour {
 
         if (wwwUrl.text == "1") {
             PlayerData.userId = id;
-            PlayerData.userPassword = pw;
+            PlayerData.userPassword = encryptedPw;
             if (!(successCallback == null))
                 successCallback();
         } else
@@ -84,8 +84,8 @@ public class OnlineManager : MonoBehaviour {
         WWW wwwUrl = new WWW(serverAddress + "getDate");
         yield return wwwUrl;
 
-        int tempDate = int.Parse(wwwUrl.text);
-        if (tempDate > PlayerData.currentDate) {
+        int tempDate;
+        if (int.TryParse(wwwUrl.text, out tempDate) && tempDate > PlayerData.currentDate) {
             PlayerData.currentDate = tempDate;
             PlayerData.rewardRelicCount = 5;
             SaveManager.SaveData();
@@ -115,7 +115,7 @@ public class OnlineManager : MonoBehaviour {
         yield return wwwUrl;
 
         loadingText.GetComponent<Text>().text = "Loading....";
-        if (wwwUrl.text != "99") {
+        if (wwwUrl.text != "99" && wwwUrl.text != string.Empty) {
             JSONObject json = new JSONObject(wwwUrl.text);
 
             id = new string[json.Count];
@@ -157,7 +157,7 @@ public class OnlineManager : MonoBehaviour {
                 JSONObject data = new JSONObject(wwwUrl.text);
 
                 int percentRank = 0;
-                while (percentRank < 99) {
+                while (percentRank < 99 && percentRank < data.Count) {
                     string tempScore = data[percentRank]["score"].ToString();
                     tempScore = tempScore.Substring(1, tempScore.Length - 2);
 
@@ -209,7 +209,7 @@ public class OnlineManager : MonoBehaviour {
     }
 
     IEnumerator SaveCoroutine(JSONObject jsonData) {
-        WWW wwwUrl = new WWW(serverAddress + "uploadSave?id=" + PlayerData.userId + "&data=" + Base64Encoding(jsonData.ToString()));
+        WWW wwwUrl = new WWW(serverAddress + "uploadSave?id=" + PlayerData.userId + "&data=" + Uri.EscapeDataString(Base64Encoding(jsonData.ToString())));
 
         yield return wwwUrl;
     }
@@ -225,7 +225,7 @@ public class OnlineManager : MonoBehaviour {
         WWW wwwUrl = new WWW(serverAddress + "getSave?id=" + PlayerData.userId);
         yield return wwwUrl;
 
-        if (wwwUrl.text != "-1") {
+        if (wwwUrl.text != "-1" && wwwUrl.text != string.Empty) {
             JSONObject jsonData = new JSONObject(Base64Decoding(wwwUrl.text));
 
             PlayerData.money = ulong.Parse(GetJsonData(jsonData, "money"));

@@ -277,8 +277,9 @@ public class RelicManager : MonoBehaviour
             }
 
             loopCount++;
-            // The loop stops after 1000 steps whatever state the partition is in.
-            if (loopCount >= 1000)
+            // Every step moves an index or swaps before moving both, so a partition ends well within
+            // as many steps as the array holds numbers; the loop stops there whatever its state.
+            if (loopCount >= inputArray.Length)
                 break;
         }
 
@@ -375,7 +376,7 @@ public class RelicManager : MonoBehaviour
             }
 
             loopCount++;
-            if (loopCount >= 1000)
+            if (loopCount >= inputArray.Length)
                 break;
         }
 

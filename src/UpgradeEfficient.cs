@@ -50,6 +50,9 @@ public class UpgradeEfficient : MonoBehaviour
         {
             StopCoroutine(upgradeCoroutine);
         }
+
+        // This resets the delay so the next hold starts slow again.
+        waitSeconds = 0.5f;
     }
 
     private void Upgrade()

@@ -129,6 +129,17 @@ public class BaseCampTests
         Game.Do("press UpgradeEfficient StopUpgrade");
         Assert.Equal(1, (int)PlayerData.earnLevel);
         Assert.Equal(20, Game.Find<ParticleSystem>("LevelUpEffect2").particleCount);
+
+        // After a long hold, the next hold starts slow again: one level now, the next in 0.5 s.
+        PlayerData.money = 1000000;
+        Game.Do("press UpgradeEfficient UpgradeDrillButton");
+        EngineHost.Run(2);
+        Game.Do("press UpgradeEfficient StopUpgrade");
+        int level = PlayerData.earnLevel;
+        Game.Do("press UpgradeEfficient UpgradeDrillButton");
+        EngineHost.Run(0.3f);
+        Game.Do("press UpgradeEfficient StopUpgrade");
+        Assert.Equal(level + 1, (int)PlayerData.earnLevel);
     }
 
     [Fact]

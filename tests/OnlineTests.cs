@@ -1,5 +1,10 @@
 using System;
+using System.IO;
+using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -26,6 +31,7 @@ public class OnlineTests
         Game.Do("press SettingsCanvas RegisterButtonPressed");
         Game.Frames(2);
         Assert.Equal("ID : player1", Game.Text("UserIdText"));
+        Assert.DoesNotContain("secret", File.ReadAllText(Path.Combine(Application.persistentDataPath, "playerData")));
 
         Game.Do("press SettingsCanvas RegisterFrameButtonPressed");
         Game.Do("press SettingsCanvas RegisterButtonPressed");
@@ -80,6 +86,41 @@ public class OnlineTests
         Assert.StartsWith("1  high100  300\n", Game.Text("RankingText"));
         Assert.Equal("49%", Game.Text("MyRankText"));
         Assert.Equal("49%", RankingManager.GetMyRankFromOfflineTable());
+    }
+
+    [Fact]
+    public void TheRankingIsShownFromAShortPercentTableAndWithoutAServer()
+    {
+        Game.Start();
+        // A server whose tables are short: one player, and one percentile entry.
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        string address = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+        probe.Stop();
+        HttpListener shortTables = new HttpListener();
+        shortTables.Prefixes.Add(address);
+        shortTables.Start();
+        Task.Run(() =>
+        {
+            byte[] answer = Encoding.UTF8.GetBytes("[{\"id\":\"top\",\"score\":\"500\"}]");
+            while (shortTables.IsListening)
+            {
+                HttpListenerContext context = shortTables.GetContext();
+                context.Response.OutputStream.Write(answer, 0, answer.Length);
+                context.Response.Close();
+            }
+        });
+        OnlineManager.instance.serverAddress = address;
+        GameObject.Find("Main Camera").GetComponent<BasecampObjects>().basecampFunctions[2]();
+        Game.Frames(5);
+        Assert.Equal("1  top  500\n", Game.Text("RankingText"));
+        Assert.Equal("1%", Game.Text("MyRankText"));
+        Game.Do("press RankingCanvasClose CloseFrame");
+
+        shortTables.Close();
+        GameObject.Find("Main Camera").GetComponent<BasecampObjects>().basecampFunctions[2]();
+        Game.Frames(5);
+        Assert.Equal("", Game.Text("MyRankText"));
     }
 
     [Fact]

@@ -53,6 +53,7 @@ public class RuleTests
     {
         Game.Start();
         Assert.Equal("15000000", CSVDataManager.instance.SignificantFiguresToValidationUlongString("1.5E+07"));
+        Assert.Equal("12345678900", CSVDataManager.instance.SignificantFiguresToValidationUlongString("1.23456789E+10"));
         Assert.Equal(500UL * 41 * 41, CSVDataManager.instance.GetValueFromNormal("cost", 5));
     }
 

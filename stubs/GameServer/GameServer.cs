@@ -57,7 +57,7 @@ public class GameServer
 
     private void Handle(HttpListenerContext context)
     {
-        // Parse the raw query ourselves: a '+' in the Base64 save data is a plus, not a space.
+        // The query is form-decoded, as web servers do: a '+' is a space, so a plus must come as %2B.
         string raw = context.Request.RawUrl ?? "/";
         int mark = raw.IndexOf('?');
         string path = (mark < 0 ? raw : raw.Substring(0, mark)).Trim('/');
@@ -65,8 +65,8 @@ public class GameServer
         foreach (string pair in (mark < 0 ? "" : raw.Substring(mark + 1)).Split('&', StringSplitOptions.RemoveEmptyEntries))
         {
             int eq = pair.IndexOf('=');
-            string key = Uri.UnescapeDataString(eq < 0 ? pair : pair.Substring(0, eq));
-            query[key] = eq < 0 ? "" : Uri.UnescapeDataString(pair.Substring(eq + 1));
+            string key = WebUtility.UrlDecode(eq < 0 ? pair : pair.Substring(0, eq));
+            query[key] = eq < 0 ? "" : WebUtility.UrlDecode(pair.Substring(eq + 1));
         }
         string id = query.GetValueOrDefault("id", "");
         string body;
