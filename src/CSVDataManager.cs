@@ -43,7 +43,7 @@ public class CSVDataManager : MonoBehaviour
         if (str.Contains("E"))
         {
             // 가수부 
-            decimal mentissa = decimal.Parse(strValidation.Substring(0, strValidation.IndexOf("E")));
+            decimal mantissa = decimal.Parse(strValidation.Substring(0, strValidation.IndexOf("E")));
 
             // 지수부
             int exponentForm = int.Parse(strValidation.Substring(strValidation.IndexOf("+") + 1, strValidation.Length - strValidation.IndexOf("+") - 1));
@@ -52,13 +52,13 @@ public class CSVDataManager : MonoBehaviour
             int floorCount = 0;
             for (int i = 0; i < exponentForm; i++)
             {
-                if (mentissa == decimal.Truncate(mentissa))
+                if (mantissa == decimal.Truncate(mantissa))
                 {
                     break;
                 }
                 else
                 {
-                    mentissa *= 10;
+                    mantissa *= 10;
                     floorCount++;
                 }
             }
@@ -74,7 +74,7 @@ public class CSVDataManager : MonoBehaviour
             }
 
             // 결과 출력
-            strValidation = mentissa.ToString("G29") + strZero;
+            strValidation = mantissa.ToString("G29") + strZero;
         }
 
         return strValidation;

@@ -121,27 +121,27 @@ public class LandManager : MonoBehaviour
                 _pos.z = -1;
                 _effect.transform.position = _pos;
 
-                GameObject textOjbect = new GameObject();
-                textOjbect.transform.SetParent(GameObject.Find("Canvas").transform);
-                textOjbect.AddComponent<Text>().verticalOverflow = VerticalWrapMode.Overflow;
-                textOjbect.GetComponent<Text>().horizontalOverflow = HorizontalWrapMode.Overflow;
+                GameObject textObject = new GameObject();
+                textObject.transform.SetParent(GameObject.Find("Canvas").transform);
+                textObject.AddComponent<Text>().verticalOverflow = VerticalWrapMode.Overflow;
+                textObject.GetComponent<Text>().horizontalOverflow = HorizontalWrapMode.Overflow;
 
                 GameObject tempObject = GetComponent<BasecampObjects>().basecampObjects[i];
                 // Unity names instances "<prefab>(Clone)", so the localization term is the prefab
                 // name.
-                textOjbect.AddComponent<I2.Loc.Localize>().SetTerm(tempObject.name.Substring(0, tempObject.name.IndexOf("(Clone)")));
-                textOjbect.AddComponent<BaseCampName>().parentObject = tempObject;
-                textOjbect.transform.localScale
+                textObject.AddComponent<I2.Loc.Localize>().SetTerm(tempObject.name.Substring(0, tempObject.name.IndexOf("(Clone)")));
+                textObject.AddComponent<BaseCampName>().parentObject = tempObject;
+                textObject.transform.localScale
                         = new Vector2(1f, 1f);
-                textOjbect.GetComponent<Text>().font = baseCampFont;
-                textOjbect.GetComponent<Text>().fontSize = 45;
-                textOjbect.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-                textOjbect.GetComponent<Text>().color = Color.black;
-                textOjbect.AddComponent<Outline>().effectColor = Color.white;
-                textOjbect.GetComponent<Outline>().effectDistance = new Vector2(3, 3);
+                textObject.GetComponent<Text>().font = baseCampFont;
+                textObject.GetComponent<Text>().fontSize = 45;
+                textObject.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+                textObject.GetComponent<Text>().color = Color.black;
+                textObject.AddComponent<Outline>().effectColor = Color.white;
+                textObject.GetComponent<Outline>().effectDistance = new Vector2(3, 3);
                 // Because it is the first sibling, the label is drawn behind the other Canvas
                 // children.
-                textOjbect.transform.SetAsFirstSibling();
+                textObject.transform.SetAsFirstSibling();
             }
         }
         else
@@ -223,15 +223,15 @@ public class LandManager : MonoBehaviour
             distanceToDig = PlayerData.currentChapter;
             int[] percent = new int[6] { 10, 12, 15, 20, 25, 40 };
             int[] randomRange = new int[3];
-            int percnetIndex = 0;
+            int percentIndex = 0;
             // Groups the percent table by position into three bands, {10}, {12, 15} and {20, 25,
             // 40}, giving randomRange {10, 27, 85}.
             for (int i = 0; i < randomRange.Length; i++)
             {
                 randomRange[i] = 0;
-                while ((float)percnetIndex / (percent.Length - 1) <= (float)i / (randomRange.Length - 1))
+                while ((float)percentIndex / (percent.Length - 1) <= (float)i / (randomRange.Length - 1))
                 {
-                    randomRange[i] += percent[percnetIndex++];
+                    randomRange[i] += percent[percentIndex++];
                 }
             }
 

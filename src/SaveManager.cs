@@ -12,7 +12,7 @@ public class SaveManager : MonoBehaviour
     public GameObject savingText;
     public GameObject SystemObject;
     public static bool isLoaded = false;
-    public static SaveManager singletone;
+    public static SaveManager instance;
 
     private void Update()
     {
@@ -25,10 +25,10 @@ public class SaveManager : MonoBehaviour
 
     void Awake()
     {
-        if (singletone == null)
+        if (instance == null)
         {
             DontDestroyOnLoad(gameObject);
-            singletone = this;
+            instance = this;
             // isLoaded is static, so a SaveManager created later does not reload the save over the
             // progress in memory.
             if (!isLoaded)
