@@ -29,8 +29,7 @@ public class ButtonInScroll : MonoBehaviour
         if (Input.GetMouseButtonUp(0))
         {
             endLocation = Input.mousePosition;
-            float moveDistance = 0;
-            moveDistance = Mathf.Sqrt(Mathf.Pow(touchLocation.x - endLocation.x, 2) + Mathf.Pow(touchLocation.y - endLocation.y, 2));
+            float moveDistance = Mathf.Sqrt(Mathf.Pow(touchLocation.x - endLocation.x, 2) + Mathf.Pow(touchLocation.y - endLocation.y, 2));
 
             ped.position = Input.mousePosition;
             List<RaycastResult> results = new List<RaycastResult>();

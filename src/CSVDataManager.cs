@@ -38,15 +38,13 @@ public class CSVDataManager : MonoBehaviour
     /// </summary>
     public string SignificantFiguresToValidationUlongString(string str)
     {
-        string strValidation = str;
-
         if (str.Contains("E"))
         {
             // 가수부 
-            decimal mantissa = decimal.Parse(strValidation.Substring(0, strValidation.IndexOf("E")));
+            decimal mantissa = decimal.Parse(str.Substring(0, str.IndexOf("E")));
 
             // 지수부
-            int exponentForm = int.Parse(strValidation.Substring(strValidation.IndexOf("+") + 1, strValidation.Length - strValidation.IndexOf("+") - 1));
+            int exponentForm = int.Parse(str.Substring(str.IndexOf("+") + 1, str.Length - str.IndexOf("+") - 1));
 
             // 지수 내림
             int floorCount = 0;
@@ -74,9 +72,9 @@ public class CSVDataManager : MonoBehaviour
             }
 
             // 결과 출력
-            strValidation = mantissa.ToString("G29") + strZero;
+            str = mantissa.ToString("G29") + strZero;
         }
 
-        return strValidation;
+        return str;
     }
 }

@@ -34,19 +34,19 @@ public class CustomIAPListener : MonoBehaviour
         switch (product.definition.id)
         {
             case "10cristal":
-                PlayerData.cristal += 10; ;
+                PlayerData.cristal += 10;
                 break;
             case "55cristal":
-                PlayerData.cristal += 55; ;
+                PlayerData.cristal += 55;
                 break;
             case "120cristal":
-                PlayerData.cristal += 120; ;
+                PlayerData.cristal += 120;
                 break;
             case "400cristal":
-                PlayerData.cristal += 400; ;
+                PlayerData.cristal += 400;
                 break;
             case "660cristal":
-                PlayerData.cristal += 660; ;
+                PlayerData.cristal += 660;
                 break;
         }
     }

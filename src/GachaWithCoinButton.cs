@@ -16,7 +16,7 @@ public class GachaWithCoinButton : MonoBehaviour
 
     private void UpdatePrice()
     {
-        price = ulong.Parse(CSVDataManager.instance.GetValueFromNormal("cost", (int)PlayerData.buyRelicUsingCoin).ToString());
+        price = CSVDataManager.instance.GetValueFromNormal("cost", PlayerData.buyRelicUsingCoin);
         transform.GetChild(1).GetComponent<Text>().text = PlayerData.GetMyMoneyString(price);
     }
 

@@ -216,11 +216,9 @@ public class LandManager : MonoBehaviour
             // This call also picks rocketPosition and chestPosition, so it must run before the oil
             // loop and the player placement that exclude those cells.
             mapBoolArray = MakeMapCellularAutomata();
-            int distanceToDig;
             int tier;
             // Chapter 0 gives oil level 1 or -1, chapter 1 gives 2 or -2.
             tier = PlayerData.currentChapter + 1;
-            distanceToDig = PlayerData.currentChapter;
             int[] percent = new int[6] { 10, 12, 15, 20, 25, 40 };
             int[] randomRange = new int[3];
             int percentIndex = 0;
@@ -381,7 +379,7 @@ public class LandManager : MonoBehaviour
         // 26 walls.
         int wallNumber = (int)(size * wallPercent);
 
-        for (int i = 0; i < mapSize * mapSize; i++)
+        for (int i = 0; i < size; i++)
         {
             if (i < wallNumber)
             {
@@ -436,7 +434,7 @@ public class LandManager : MonoBehaviour
                     mapYIndexStart = 0;
                     edgedetection++;
                 }
-                if (e > (mapSize * mapSize) - mapSize - 1)
+                if (e > size - mapSize - 1)
                 {
                     mapYIndexEnd = 0;
                     edgedetection++;
@@ -495,7 +493,7 @@ public class LandManager : MonoBehaviour
                     mapYIndexStart = 0;
                     edgedetection++;
                 }
-                if (i > (mapSize * mapSize) - mapSize - 1)
+                if (i > size - mapSize - 1)
                 {
                     mapYIndexEnd = 0;
                     edgedetection++;

@@ -49,10 +49,10 @@ public class OnlineManager : MonoBehaviour {
         if (wwwUrl.text == "1") {
             PlayerData.userId = id;
             PlayerData.userPassword = encryptedPw;
-            if (!(successCallback == null))
+            if (successCallback != null)
                 successCallback();
         } else
-        if (!(failCallback == null))
+        if (failCallback != null)
             failCallback();
     }
 
@@ -62,17 +62,16 @@ public class OnlineManager : MonoBehaviour {
 
     IEnumerator RegisterCoroutine(string id, string pw, UnityAction successCallback, UnityAction failCallback) {
         string encryptedPw = SHA256Hash(pw);
-        string _address = serverAddress + "register?id=" + id + "&pw=" + encryptedPw;
-        WWW wwwUrl = new WWW(_address);
+        WWW wwwUrl = new WWW(serverAddress + "register?id=" + id + "&pw=" + encryptedPw);
         yield return wwwUrl;
 
         if (wwwUrl.text == "1") {
             PlayerData.userId = id;
             PlayerData.userPassword = encryptedPw;
-            if (!(successCallback == null))
+            if (successCallback != null)
                 successCallback();
         } else
-        if (!(failCallback == null))
+        if (failCallback != null)
             failCallback();
     }
 
@@ -170,7 +169,7 @@ public class OnlineManager : MonoBehaviour {
                 myRank = percentRank.ToString() + "%";
             }
         }
-        if (!(callbackFunction == null))
+        if (callbackFunction != null)
             callbackFunction();
     }
 

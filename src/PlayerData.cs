@@ -66,13 +66,12 @@ public class PlayerData : MonoBehaviour
     /// </summary>
     public static string GetMoneyForIndicator(string val)
     {
-        string str = val;
         string returnString = string.Empty;
-        if (str.Length > 3)
+        if (val.Length > 3)
         {
-            for (int i = 0; i < str.Length; i++)
+            for (int i = 0; i < val.Length; i++)
             {
-                returnString = returnString.Insert(0, str[str.Length - 1 - i] + string.Empty);
+                returnString = returnString.Insert(0, val[val.Length - 1 - i] + string.Empty);
                 if ((i + 1) % 3 == 0)
                 {
                     returnString = returnString.Insert(0, ",");
@@ -81,7 +80,7 @@ public class PlayerData : MonoBehaviour
         }
         else
         {
-            returnString = str;
+            returnString = val;
         }
         // Digit counts divisible by three, e.g. "123456", leave a leading comma at this point.
         if (returnString[0] == ',')

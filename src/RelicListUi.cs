@@ -34,13 +34,11 @@ public class RelicListUi : MonoBehaviour
     {
         if (filterRank == -1) return;
 
-        int _rank = filterRank;
-
         for (int i = 0; i < relicItems.Length; i++)
         {
             int[] _relicDetails = RelicManager.instance.GetRelicOrNull(i);
 
-            if (_relicDetails[0] == _rank)
+            if (_relicDetails[0] == filterRank)
             {
                 relicItems[i].GetComponent<Image>().color = new Color(1, 1, 1);
                 relicItems[i].transform.GetChild(0).GetComponent<Image>().color = new Color(1, 1, 1);

@@ -230,7 +230,6 @@ public class RelicManager : MonoBehaviour
     private int PartitionByRelic(int[,] inputArray, int startIndex, int endIndex)
     {
         int splitPoint;
-        int leftPointIndex = startIndex;
         int[] tempRelic = new int[2];
 
         int leftItemIndex = startIndex + 1;
@@ -295,8 +294,6 @@ public class RelicManager : MonoBehaviour
 
             inputArray[startIndex, 0] = tempRelic[0];
             inputArray[startIndex, 1] = tempRelic[1];
-
-            leftPointIndex = rightItemIndex;
         }
         else
         {
@@ -331,7 +328,6 @@ public class RelicManager : MonoBehaviour
     private int PartitionByRank(int[,] inputArray, int startIndex, int endIndex)
     {
         int splitPoint;
-        int leftPointIndex = startIndex;
         int[] tempRelic = new int[2];
 
         int leftItemIndex = startIndex + 1;
@@ -390,8 +386,6 @@ public class RelicManager : MonoBehaviour
 
             inputArray[startIndex, 0] = tempRelic[0];
             inputArray[startIndex, 1] = tempRelic[1];
-
-            leftPointIndex = rightItemIndex;
         }
         else
         {

@@ -212,7 +212,7 @@ public class MainSave
             PlayerData.currentCostumeId = load.currentCostumeId;
             PlayerData.currentCostumeColor = load.currentCostumeColor;
             // Resized to the current costume count.
-            PlayerData.isCostumeUnlocked = SaveManager.LoadArray(load.isCostumeUnlocked, (int)PlayerData.costumeCount);
+            PlayerData.isCostumeUnlocked = SaveManager.LoadArray(load.isCostumeUnlocked, PlayerData.costumeCount);
             PlayerData.relicList = SaveManager.LoadArrayAsList(load.relicList);
             PlayerData.userId = load.userId;
             PlayerData.userPassword = load.userPassword;

@@ -15,12 +15,12 @@ public class SwitchingButtonScript : MonoBehaviour
 
         if (isInventory)
         {
-            GetComponent<Transform>().GetChild(0).GetComponent<Localize>().SetTerm("Enchant");
+            transform.GetChild(0).GetComponent<Localize>().SetTerm("Enchant");
             relicListUi.GetComponent<RelicListUi>().TempClearFilter();
             Circle.GetComponent<RelicCircle>().SetInventoryMode();
         } else
         {
-            GetComponent<Transform>().GetChild(0).GetComponent<Localize>().SetTerm("Inventory");
+            transform.GetChild(0).GetComponent<Localize>().SetTerm("Inventory");
             relicListUi.GetComponent<RelicListUi>().LoadFilter();
             Circle.GetComponent<RelicCircle>().SetEnchantMode();
         }

@@ -152,9 +152,7 @@ public class TouchManager : MonoBehaviour
         drilingParticle.GetComponent<ParticleSystem>().Emit(1);
 
         // Drill strength is base level plus bonus level.
-        float landHp = LandManager.mapArray[x, y].GetComponent<LandScript>().Dril((int)PlayerData.drilLevel + (int)PlayerData.bonusDrilLevel);
-        float landOil = LandManager.mapArray[x, y].GetComponent<LandScript>().GetOilCountPercent(); //얻어내는 확률 0의 배율
-        int oil = LandManager.mapArray[x, y].GetComponent<LandScript>().GetHp();
+        float landHp = LandManager.mapArray[x, y].GetComponent<LandScript>().Dril(PlayerData.drilLevel + PlayerData.bonusDrilLevel);
         // Clamped so a negative hp does not flip the bar scale.
         if (landHp < 0)
         {
