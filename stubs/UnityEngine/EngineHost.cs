@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -362,7 +363,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// null and a WWW resume on the next frame (a WWW's text waits for its response);
+        /// null and a WWW resume on the next frame (a WWW first waits for its response);
         /// WaitForSeconds resumes once that much game time has passed.
         /// </summary>
         internal bool Ready()
@@ -372,6 +373,10 @@ namespace UnityEngine
 
         internal void Step()
         {
+            if (routine.Current is WWW www)
+            {
+                SpinWait.SpinUntil(() => www.isDone);
+            }
             try
             {
                 if (!routine.MoveNext())
